@@ -1,6 +1,7 @@
 // Stand-in for the XNA Framework 4.0 (no registry serves it): a plain game loop that shows what
 // the game draws in a Windows Forms form, with only the members that WindowsGame3 calls.
 using System;
+using System.Diagnostics;
 using System.Windows.Forms;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
@@ -10,10 +11,10 @@ namespace Microsoft.Xna.Framework
 {
     public class Game : IDisposable
     {
+        private static readonly TimeSpan FrameTime = TimeSpan.FromTicks(TimeSpan.TicksPerSecond / 60);
         private Form _form;
         private GameWindow _window;
         private ContentManager _content;
-        private Timer _timer;
         private bool _isMouseVisible = true;
         internal GraphicsDeviceManager _graphicsDeviceManager;
         internal bool _exited;
@@ -80,11 +81,28 @@ namespace Microsoft.Xna.Framework
         public void Run()
         {
             BeginRun();
-            _timer = new Timer();
-            _timer.Interval = 1000 / 60;
-            _timer.Tick += delegate(object sender, EventArgs e) { Tick(); };
-            _timer.Start();
-            Application.Run(_form);
+            _form.Show();
+            Stopwatch clock = Stopwatch.StartNew();
+            TimeSpan nextFrame = TimeSpan.Zero;
+            while (!_exited)
+            {
+                Application.DoEvents();
+                // A frame is due every 1/60 s; one that runs late delays the next rather than
+                // bunching them up.
+                if (clock.Elapsed < nextFrame)
+                {
+                    System.Threading.Thread.Sleep(1);
+                }
+                else if (!_exited)
+                {
+                    nextFrame += FrameTime;
+                    if (nextFrame < clock.Elapsed)
+                    {
+                        nextFrame = clock.Elapsed;
+                    }
+                    Tick();
+                }
+            }
         }
 
         internal void BeginRun()
@@ -98,7 +116,7 @@ namespace Microsoft.Xna.Framework
         /// </summary>
         internal void Tick()
         {
-            GameTime gameTime = new GameTime(TimeSpan.FromTicks(TimeSpan.TicksPerSecond / 60));
+            GameTime gameTime = new GameTime(FrameTime);
             Update(gameTime);
             if (!_exited)
             {
@@ -109,10 +127,6 @@ namespace Microsoft.Xna.Framework
 
         public void Exit()
         {
-            if (_timer != null)
-            {
-                _timer.Stop();
-            }
             _exited = true;
             _form.Close();
         }

@@ -176,12 +176,13 @@ namespace Microsoft.Xna.Framework.Graphics
         }
 
         /// <summary>
-        /// Draws the source part of the texture into the destination moved by the matrix; an empty
-        /// source, and a destination wholly off the back buffer, draw nothing.
+        /// Draws the source part of the texture into the destination moved by the matrix, on whole
+        /// pixels; an empty source, and a destination wholly off the back buffer, draw nothing.
         /// </summary>
         private void Draw(Texture2D texture, RectangleF destination, Rectangle source)
         {
             destination.Offset(_transform.M41, _transform.M42);
+            destination.Location = new PointF((float)System.Math.Round(destination.X), (float)System.Math.Round(destination.Y));
             if (source.Width <= 0 || source.Height <= 0 || !destination.IntersectsWith(new RectangleF(0, 0, _graphicsDevice._backBuffer.Width, _graphicsDevice._backBuffer.Height)))
             {
                 return;
