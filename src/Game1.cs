@@ -422,6 +422,8 @@ namespace WindowsGame3
 
                             btnExit.Update(mouse);
 
+                            btnResume.Update(mouse);
+                            if (btnResume.isClicked == true) { pause = false; btnResume.isClicked = false; }
                         }
 
                         if (!pause)
