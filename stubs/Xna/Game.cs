@@ -71,7 +71,7 @@ namespace Microsoft.Xna.Framework
 
         public bool IsActive
         {
-            get { return Form.ActiveForm == _form; }
+            get { return _form.ContainsFocus; }
         }
 
         /// <summary>
