@@ -81,7 +81,6 @@ namespace Microsoft.Xna.Framework
         public void Run()
         {
             BeginRun();
-            _form.Show();
             Stopwatch clock = Stopwatch.StartNew();
             TimeSpan nextFrame = TimeSpan.Zero;
             while (!_exited)
@@ -109,6 +108,7 @@ namespace Microsoft.Xna.Framework
         {
             _graphicsDeviceManager.ApplyChanges();
             Initialize();
+            _form.Show();
         }
 
         /// <summary>
