@@ -265,10 +265,10 @@ namespace WindowsGame3
                         if (video != null && player != null)
                         {
                             player.Play(video);
-                            // vidTime counts Update calls, not milliseconds. It is compared with
-                            // the Milliseconds component of the duration, so the intro ends once
-                            // that many frames have passed.
-                            if (vidTime <= video.Duration.Milliseconds)
+                            // vidTime counts Update calls, not milliseconds. Times the frame's
+                            // length it is the time played, so the intro ends once its whole
+                            // duration has passed.
+                            if (vidTime * gameTime.ElapsedGameTime.TotalMilliseconds <= video.Duration.TotalMilliseconds)
                             {
                                 vidTime++;
                             }

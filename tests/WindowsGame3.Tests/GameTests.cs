@@ -22,7 +22,7 @@ namespace WindowsGame3.Tests
                 Assert.Equal(FormBorderStyle.None, form.FormBorderStyle);
                 Assert.Equal(new System.Drawing.Size(1024, 576), form.ClientSize);
 
-                Play.Frames(game, game.Content.Load<Video>("Intro").Duration.Milliseconds + 1);
+                Play.Frames(game, (int)(game.Content.Load<Video>("Intro").Duration.Ticks / (System.TimeSpan.TicksPerSecond / 60)) + 1);
                 Assert.False(game.isPlaying);
                 Assert.Equal(System.Drawing.Color.Black.ToArgb(), Play.Pixel(game, 10, 10));
 

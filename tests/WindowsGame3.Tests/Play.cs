@@ -38,7 +38,7 @@ namespace WindowsGame3.Tests
         public static Game1 StartMenu()
         {
             Game1 game = Start();
-            Set(game, "vidTime", game.Content.Load<Microsoft.Xna.Framework.Media.Video>("Intro").Duration.Milliseconds + 1);
+            Set(game, "vidTime", (int)(game.Content.Load<Microsoft.Xna.Framework.Media.Video>("Intro").Duration.Ticks / (TimeSpan.TicksPerSecond / 60)) + 1);
             Frames(game, 1);
             return game;
         }
