@@ -560,7 +560,7 @@ namespace WindowsGame3
 
                         foreach (Bullet b in player1.bullets)
                         {
-                            b.Update(gameTime);
+                            if (!pause) b.Update(gameTime);
                         }
 
                         foreach (Beaker b in map.beakers)
