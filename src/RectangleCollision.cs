@@ -29,7 +29,7 @@ namespace WindowsGame3
             if (rect1.Top <= rect2.Bottom + rect2.Height/5 &&
                 rect1.Top >= rect2.Bottom -1 &&
                 rect1.Right >= rect2.Left + rect2.Width/5 &&
-                rect1.Left <= rect2.Right - rect2.Width/2)
+                rect1.Left <= rect2.Right - rect2.Width/5)
             {
                 return true;
             }

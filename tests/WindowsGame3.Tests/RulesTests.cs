@@ -41,17 +41,17 @@ namespace WindowsGame3.Tests
         }
 
         [Fact]
-        public void BottomTouchNeedsTheTopFromJustInsideToAFifthBelowAndTheLeftHalf()
+        public void BottomTouchNeedsTheTopFromJustInsideToAFifthBelowAndTheMiddleThreeFifths()
         {
             Assert.True(At(100, 205).BottomTouch(Tile));
             Assert.True(At(100, 199).BottomTouch(Tile));
             Assert.True(At(100, 220).BottomTouch(Tile));
             Assert.True(At(74, 205).BottomTouch(Tile));
-            Assert.True(At(150, 205).BottomTouch(Tile));
+            Assert.True(At(180, 205).BottomTouch(Tile));
             Assert.False(At(100, 198).BottomTouch(Tile));
             Assert.False(At(100, 221).BottomTouch(Tile));
             Assert.False(At(73, 205).BottomTouch(Tile));
-            Assert.False(At(151, 205).BottomTouch(Tile));
+            Assert.False(At(181, 205).BottomTouch(Tile));
         }
 
         [Fact]
