@@ -99,6 +99,7 @@ namespace WindowsGame3
                 lineArray.Add(line);
                 line = file.ReadLine();
             }
+            file.Close();
 
             // Indexed [column, row]; MiniMap reads the same layout.
             charArray = new char[_mapWidth, _mapHeight];
