@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Media;
 using WindowsGame3;
 using Xunit;
 using Keys = System.Windows.Forms.Keys;
@@ -22,7 +21,7 @@ namespace WindowsGame3.Tests
                 Assert.Equal(FormBorderStyle.None, form.FormBorderStyle);
                 Assert.Equal(new System.Drawing.Size(1024, 576), form.ClientSize);
 
-                Play.Frames(game, (int)(game.Content.Load<Video>("Intro").Duration.Ticks / (System.TimeSpan.TicksPerSecond / 60)) + 1);
+                Play.Frames(game, Play.IntroFrames(game));
                 Assert.False(game.isPlaying);
                 Assert.Equal(System.Drawing.Color.Black.ToArgb(), Play.Pixel(game, 10, 10));
 

@@ -38,9 +38,17 @@ namespace WindowsGame3.Tests
         public static Game1 StartMenu()
         {
             Game1 game = Start();
-            Set(game, "vidTime", (int)(game.Content.Load<Microsoft.Xna.Framework.Media.Video>("Intro").Duration.Ticks / (TimeSpan.TicksPerSecond / 60)) + 1);
+            Set(game, "vidTime", IntroFrames(game));
             Frames(game, 1);
             return game;
+        }
+
+        /// <summary>
+        /// How many frames the intro plays: its length in whole 1/60 s frames, and one more.
+        /// </summary>
+        public static int IntroFrames(Game1 game)
+        {
+            return (int)(game.Content.Load<Microsoft.Xna.Framework.Media.Video>("Intro").Duration.Ticks / (TimeSpan.TicksPerSecond / 60)) + 1;
         }
 
         /// <summary>
