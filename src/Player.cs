@@ -99,8 +99,8 @@ namespace WindowsGame3
             _rightWalk = new Animation(Content, "Player/WalkRight", 46, 82, 6);
             _leftWalk = new Animation(Content, "Player/WalkLeft", 46, 82, 6);
 
-            _rightJump = Content.Load<Texture2D>("Player/JumpLeft");
-            _leftJump = Content.Load<Texture2D>("Player/JumpRight");
+            _leftJump = Content.Load<Texture2D>("Player/JumpLeft");
+            _rightJump = Content.Load<Texture2D>("Player/JumpRight");
 
             _leftIdle = Content.Load<Texture2D>("Player/IdleLeft");
             _rightIdle = Content.Load<Texture2D>("Player/IdleRight");
@@ -239,13 +239,11 @@ namespace WindowsGame3
 
                 if (keyboard.IsKeyDown(Keys.A) && keyboard.IsKeyDown(Keys.W) && keyboard.IsKeyDown(Keys.LeftControl))
                 {
-                    // The jump textures are loaded into the opposite-named fields, so these
-                    // branches pair the A key with _rightJump and the D key with _leftJump.
-                    spriteBatch.Draw(_rightJump, _position, Color.White);
+                    spriteBatch.Draw(_leftJump, _position, Color.White);
                 }
                 else if (keyboard.IsKeyDown(Keys.D) && keyboard.IsKeyDown(Keys.W) && keyboard.IsKeyDown(Keys.LeftControl))
                 {
-                    spriteBatch.Draw(_leftJump, _position, Color.White);
+                    spriteBatch.Draw(_rightJump, _position, Color.White);
                 }
                 else if (keyboard.IsKeyDown(Keys.LeftControl) && keyboard.IsKeyDown(Keys.D))
                 {
@@ -267,11 +265,11 @@ namespace WindowsGame3
                 {
                     if (_faceSide == true)
                     {
-                        spriteBatch.Draw(_leftJump, _position, Color.White);
+                        spriteBatch.Draw(_rightJump, _position, Color.White);
                     }
                     else
                     {
-                        spriteBatch.Draw(_rightJump, _position, Color.White);
+                        spriteBatch.Draw(_leftJump, _position, Color.White);
                     }
                 }
                 else
