@@ -4,14 +4,13 @@ using Microsoft.Xna.Framework.Graphics;
 namespace WindowsGame3
 {
     /// <summary>
-    /// Follows a point but keeps the view inside the map; screenWidth and screenHeight are the map
-    /// size in pixels.
+    /// Follows a point but keeps the view inside a map of mapWidth by mapHeight pixels.
     /// </summary>
     class Camera
     {
         private Matrix _cameraMatrix;
         private Vector2 _centrePoint;
-        private Viewport _camera;
+        private Viewport _viewport;
 
         public Matrix ScreenMatix
         {
@@ -21,35 +20,35 @@ namespace WindowsGame3
 
         public Camera(Viewport Screen) 
         {
-            _camera = Screen;
+            _viewport = Screen;
         }
 
         /// <summary>
         /// The horizontal checks run right edge first: on a map narrower than the viewport the
         /// right clamp wins, so the view shows negative x.
         /// </summary>
-        public void Update(Vector2 position, int screenWidth, int screenHeight)
+        public void Update(Vector2 position, int mapWidth, int mapHeight)
         {
-            if (position.X > screenWidth - (_camera.Width / 2))
+            if (position.X > mapWidth - (_viewport.Width / 2))
             {
-                _centrePoint.X = screenWidth - (_camera.Width / 2);
+                _centrePoint.X = mapWidth - (_viewport.Width / 2);
             }
-            else if (position.X < (_camera.Width / 2))
+            else if (position.X < (_viewport.Width / 2))
             {
-                _centrePoint.X = _camera.Width / 2;
+                _centrePoint.X = _viewport.Width / 2;
             }
             else
             {
                 _centrePoint.X = position.X;
             }
 
-            if (position.Y < (_camera.Height / 2))
+            if (position.Y < (_viewport.Height / 2))
             {
-                _centrePoint.Y = (_camera.Height / 2);
+                _centrePoint.Y = (_viewport.Height / 2);
             }
-            else if (position.Y > screenHeight - (_camera.Height / 2))
+            else if (position.Y > mapHeight - (_viewport.Height / 2))
             {
-                _centrePoint.Y = screenHeight - (_camera.Height / 2);
+                _centrePoint.Y = mapHeight - (_viewport.Height / 2);
             }
             else
             {
@@ -58,7 +57,7 @@ namespace WindowsGame3
 
             // Moves the world so the clamped centre is in the middle of the viewport; pass
             // ScreenMatix to SpriteBatch.Begin.
-            _cameraMatrix = Matrix.CreateTranslation(new Vector3(-_centrePoint.X + (_camera.Width / 2), -_centrePoint.Y + (_camera.Height / 2), 0));
+            _cameraMatrix = Matrix.CreateTranslation(new Vector3(-_centrePoint.X + (_viewport.Width / 2), -_centrePoint.Y + (_viewport.Height / 2), 0));
         }
     }   
 }

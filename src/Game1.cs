@@ -304,8 +304,8 @@ namespace WindowsGame3
 
                         foreach (CollisionTiles tile in map.CollsionTileList)
                         {
-                            player1.Collision(tile.rectangle, map.TileWidth, map.TileHeight);
-                            camera1.Update(player1.Position, map.TileWidth, map.TileHeight);
+                            player1.Collision(tile.rectangle, map.PixelWidth, map.PixelHeight);
+                            camera1.Update(player1.Position, map.PixelWidth, map.PixelHeight);
 
                             foreach (Bullet b in player1.bullets)
                             {

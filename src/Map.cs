@@ -16,8 +16,8 @@ namespace WindowsGame3
         public int _mapWidth;
         public int _mapHeight;
 
-        private int _tileWidth;
-        private int _tileHeight;
+        private int _pixelWidth;
+        private int _pixelHeight;
 
         Texture2D[] _background;
 
@@ -44,16 +44,16 @@ namespace WindowsGame3
             set { _collsionTileList = value; }
         }
 
-        public int TileWidth
+        public int PixelWidth
         {
-            get { return _tileWidth; }
-            set { _tileWidth = value; }
+            get { return _pixelWidth; }
+            set { _pixelWidth = value; }
         }
 
-        public int TileHeight
+        public int PixelHeight
         {
-            get { return _tileHeight; }
-            set { _tileHeight = value; }
+            get { return _pixelHeight; }
+            set { _pixelHeight = value; }
         }
 
         public int MapWidth
@@ -171,8 +171,8 @@ namespace WindowsGame3
 
                     // After the loops these hold the full map size in pixels; for example, 100
                     // columns at 64 gives 6400.
-                    _tileWidth = (x + 1) * size;
-                    _tileHeight = (y + 1) * size;
+                    _pixelWidth = (x + 1) * size;
+                    _pixelHeight = (y + 1) * size;
                 }
             }
         }

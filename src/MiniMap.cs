@@ -13,8 +13,8 @@ namespace WindowsGame3
     class MiniMap
     {
         public char[,] charArray;
-        private int _tileWidth;
-        private int _tileHeight;
+        private int _pixelWidth;
+        private int _pixelHeight;
 
         public int _mapWidth;
         public int _mapHeight;
@@ -72,8 +72,8 @@ namespace WindowsGame3
                      
                     }
 
-                    _tileWidth = (x + 1) * size;
-                    _tileHeight = (y + 1) * size;
+                    _pixelWidth = (x + 1) * size;
+                    _pixelHeight = (y + 1) * size;
                 }
             }
         }

@@ -29,8 +29,8 @@ namespace WindowsGame3.Tests
             Assert.Equal(text.Split('%').Length - 1, map.checkPoints.Count);
             Assert.NotNull(map.finalBoss);
             Assert.Equal(text.Length - text.Split('.', 'p', '#', '$', '^', 'v', '@', '%').Length + 1, map.CollsionTileList.Count);
-            Assert.Equal(lines[0].Length * 64, map.TileWidth);
-            Assert.Equal(lines.Length * 64, map.TileHeight);
+            Assert.Equal(lines[0].Length * 64, map.PixelWidth);
+            Assert.Equal(lines.Length * 64, map.PixelHeight);
 
             MiniMap minimap = new MiniMap();
             minimap._mapHeight = map._mapHeight;
