@@ -46,7 +46,7 @@ namespace WindowsGame3
         private bool _faceSide = true;
         public bool _alive = true;
         int wait = 0;
-        public int x = 0;
+        public int bombTime = 0;
         public int bossState = 1;
         #endregion
         public Boss(Vector2 pos)
@@ -126,16 +126,16 @@ namespace WindowsGame3
                 }break;
                 case 3:
                 {
-                    // Bomb states last 127 updates; x runs 0 to 126, so x/6 indexes frames 0 to 21
-                    // of the 22 bomb textures. Raising the limit past 131 would index out of
-                    // range.
-                    if (x < 126)
+                    // Bomb states last 127 updates; bombTime runs 0 to 126, so bombTime/6 indexes
+                    // frames 0 to 21 of the 22 bomb textures. Raising the limit past 131 would
+                    // index out of range.
+                    if (bombTime < 126)
                     {
-                        x++;
+                        bombTime++;
                     }
                     else
                     {
-                        x = 0;
+                        bombTime = 0;
                         bossState++;
                     }
                 }break;
@@ -183,13 +183,13 @@ namespace WindowsGame3
                 }break;
                 case 7:
                 {
-                    if (x < 126)
+                    if (bombTime < 126)
                     {
-                        x++;
+                        bombTime++;
                     }
                     else
                     {
-                        x = 0;
+                        bombTime = 0;
                         bossState++;
                     }
                 }break;
@@ -204,8 +204,7 @@ namespace WindowsGame3
                     {
                         _walkDelay = 0;
                         // Restarts the cycle at state 1.
-                        bossState = 0;
-                        bossState ++;
+                        bossState = 1;
                     }
                     _leftWalk.Update(gameTime);
                 }break;
@@ -225,7 +224,7 @@ namespace WindowsGame3
             {
                 // The bomb image is drawn 250 pixels left of the position, while the hit area
                 // starts 350 pixels left.
-                spriteBatch.Draw(_attackAnimation[x/6], new Rectangle((int)_position.X - 250, (int)_position.Y - 6, 850, 281), Color.White);
+                spriteBatch.Draw(_attackAnimation[bombTime/6], new Rectangle((int)_position.X - 250, (int)_position.Y - 6, 850, 281), Color.White);
             }
             else if (bossState == 5)
             {
@@ -233,7 +232,7 @@ namespace WindowsGame3
             }
             else if (bossState == 7)
             {
-                spriteBatch.Draw(_attackAnimation[x/6], new Rectangle((int)_position.X - 250, (int)_position.Y - 6, 850, 281), Color.White);
+                spriteBatch.Draw(_attackAnimation[bombTime/6], new Rectangle((int)_position.X - 250, (int)_position.Y - 6, 850, 281), Color.White);
             }
             else if (bossState == 6 || bossState == 8)
             {

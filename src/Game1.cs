@@ -513,7 +513,7 @@ namespace WindowsGame3
                                     }
 
                                 }
-                                else if (map.finalBoss._bossAttackRect.Intersects(player1._playerRect) && !player1._immune && (map.finalBoss.bossState == 3 || map.finalBoss.bossState == 7) && map.finalBoss.x > 70)
+                                else if (map.finalBoss._bossAttackRect.Intersects(player1._playerRect) && !player1._immune && (map.finalBoss.bossState == 3 || map.finalBoss.bossState == 7) && map.finalBoss.bombTime > 70)
                                 {
                                     player1._playerHealth = player1._playerHealth - 25;
                                     player1._immune = true;

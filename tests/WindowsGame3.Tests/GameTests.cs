@@ -169,7 +169,7 @@ namespace WindowsGame3.Tests
 
                 player._immune = false;
                 boss.bossState = 3;
-                boss.x = 80;
+                boss.bombTime = 80;
                 player._position = new Vector2(boss._bossAttackRect.X + 10, boss._bossAttackRect.Y + 10);
                 Play.Frames(game, 1);
                 Assert.Equal(50, player._playerHealth);
