@@ -41,14 +41,14 @@ namespace WindowsGame3
         }
 
         /// <summary>
-        /// Fixed screen-space boss bar. Tex3 is drawn last as a 400x15 frame around the 396x11
-        /// back; the health value is not used, so the caller sizes ReKt.
+        /// Fixed screen-space boss bar. The border is drawn last as a 400x15 frame around the
+        /// 396x11 back; the health value is not used, so the caller sizes healthRect.
         /// </summary>
-        public void DrawBoss(SpriteBatch spriteBatch, Texture2D Tex1, Texture2D Tex2, Texture2D Tex3, int health, Rectangle ReKt)
+        public void DrawBoss(SpriteBatch spriteBatch, Texture2D missingHealthTex, Texture2D healthTex, Texture2D borderTex, int health, Rectangle healthRect)
         {
-            spriteBatch.Draw(Tex1, new Rectangle(277, 527, 396, 11), Color.White);
-            spriteBatch.Draw(Tex2, ReKt, Color.White);
-            spriteBatch.Draw(Tex3, new Rectangle(275, 525, 400, 15), Color.White);
+            spriteBatch.Draw(missingHealthTex, new Rectangle(277, 527, 396, 11), Color.White);
+            spriteBatch.Draw(healthTex, healthRect, Color.White);
+            spriteBatch.Draw(borderTex, new Rectangle(275, 525, 400, 15), Color.White);
         }
 
         public void Draw(SpriteBatch spriteBatch)
