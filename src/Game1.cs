@@ -12,14 +12,11 @@ using Keys = Microsoft.Xna.Framework.Input.Keys;
 namespace WindowsGame3
 {
     /// <summary>
-    /// This is the main type for your game
+    /// Main game class. It owns the intro video, the menu and the level loop, and it launches the
+    /// separate HighScores, Win and Lose executables from the working directory.
     /// </summary>
     public class Game1 : Microsoft.Xna.Framework.Game
     {
-        /// <summary>
-        /// Main game class. It owns the intro video, the menu and the level loop, and it launches
-        /// the separate HighScores, Win and Lose executables from the working directory.
-        /// </summary>
         GraphicsDeviceManager graphics;
         SpriteBatch spriteBatch;
 
@@ -46,7 +43,7 @@ namespace WindowsGame3
         public int deathAnimation;
 
         Rectangle crosshairRect;
-        Vector2 mouse2;
+        Vector2 mousePosition;
         Vector2 relativeMouse;
         public Texture2D minimapBackground;
         public Texture2D minimapPlayer;
@@ -73,7 +70,7 @@ namespace WindowsGame3
         public bool beakerShowing;
 
         Video video;
-        VideoPlayer player;
+        VideoPlayer videoPlayer;
         Texture2D vidTexture;
 
         Video song;
@@ -115,7 +112,7 @@ namespace WindowsGame3
 
             camera1 = new Camera(GraphicsDevice.Viewport);
 
-            player = new VideoPlayer();
+            videoPlayer = new VideoPlayer();
             songPlayer = new VideoPlayer();
 
             base.Initialize();
@@ -262,9 +259,9 @@ namespace WindowsGame3
                     }
                     else
                     {
-                        if (video != null && player != null)
+                        if (video != null && videoPlayer != null)
                         {
-                            player.Play(video);
+                            videoPlayer.Play(video);
                             // vidTime counts Update calls, not milliseconds. Times the frame's
                             // length it is the time played, so the intro ends once its whole
                             // duration has passed.
@@ -274,11 +271,11 @@ namespace WindowsGame3
                             }
                             else
                             {
-                                // Clearing player and video ends the intro for good. The null
+                                // Clearing videoPlayer and video ends the intro for good. The null
                                 // check above then skips this branch, and Draw takes the menu
                                 // branch because isPlaying is now true.
                                 isPlaying = true;
-                                player = null;
+                                videoPlayer = null;
                                 video = null;
                             }
                         }
@@ -612,12 +609,12 @@ namespace WindowsGame3
 
                         //crosshair
                        
-                        mouse2 = new Vector2(Mouse.GetState().X, Mouse.GetState().Y);
+                        mousePosition = new Vector2(Mouse.GetState().X, Mouse.GetState().Y);
 
                         // The inverse camera matrix turns the mouse's screen position into world
                         // coordinates, so the 1x1 crosshair rectangle can be tested against world
                         // rectangles.
-                        relativeMouse = Vector2.Transform(mouse2, Matrix.Invert(camera1.ScreenMatix));
+                        relativeMouse = Vector2.Transform(mousePosition, Matrix.Invert(camera1.ScreenMatix));
 
                         crosshairRect = new Rectangle((int)relativeMouse.X, (int)relativeMouse.Y, 1, 1);
 
@@ -703,7 +700,7 @@ namespace WindowsGame3
                     }
                     else
                     {
-                        vidTexture = player.GetTexture();
+                        vidTexture = videoPlayer.GetTexture();
                         spriteBatch.Draw(vidTexture, new Rectangle(0, 0, 1024, 576), Color.White);
                     }
                     spriteBatch.End();
