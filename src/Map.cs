@@ -104,14 +104,11 @@ namespace WindowsGame3
             // Indexed [column, row]; MiniMap reads the same layout.
             charArray = new char[_mapWidth, _mapHeight];
 
-            for (int w = 0; w < _mapHeight; w++)
+            for (int y = 0; y < _mapHeight; y++)
             {
-                string temp = lineArray[w];
-
-                for (int h = 0; h < _mapWidth; h++)
+                for (int x = 0; x < _mapWidth; x++)
                 {
-                    char c = temp[h];
-                    charArray[h, w] = c;
+                    charArray[x, y] = lineArray[y][x];
                 }
             }
 
