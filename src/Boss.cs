@@ -67,7 +67,7 @@ namespace WindowsGame3
             _leftHit = Content.Load<Texture2D>("Boss/LeftHit");
             // Loads 22 bomb frames, assets boss1 to boss22.
             _attackAnimation = new Texture2D[22];
-            for (int i = 0; i < 22; i++)
+            for (int i = 0; i < _attackAnimation.Length; i++)
             {
                 _attackAnimation[i] = Content.Load<Texture2D>("Boss/Bombs/boss" + (i+1));
             }

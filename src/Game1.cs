@@ -151,7 +151,7 @@ namespace WindowsGame3
 
             // Backgrounds load from bg1 to bg20, which is why the asset index is i + 1.
             background = new Texture2D[20];
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < background.Length; i++)
             {
                 background[i] = Content.Load<Texture2D>("Background/bg" + (i+1));
             }

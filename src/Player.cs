@@ -311,12 +311,12 @@ namespace WindowsGame3
 
             if (RectangleCollision.LeftTouch(_playerRect, newRect))
             {
-                _position.X = newRect.X - (float)_playerRect.Width - 5; //left side hit
+                _position.X = newRect.X - _playerRect.Width - 5; //left side hit
             }
 
             if (RectangleCollision.RightTouch(_playerRect, newRect))
             {
-                _position.X = (float)(newRect.X + _playerRect.Width) + 22;
+                _position.X = newRect.X + _playerRect.Width + 22;
             }
 
             if (RectangleCollision.BottomTouch(_playerRect, newRect))
