@@ -91,8 +91,8 @@ namespace WindowsGame3
                     _enemyhit = false;
                 }
             }   
-            // The bar follows the current position and health; 67 is the enemy's width.
-            EnemyHealthBar.Update(gameTime, _position, _enemyHealth, 67);
+            // The bar follows the current position and health, as wide as the enemy.
+            EnemyHealthBar.Update(gameTime, _position, _enemyHealth, _enemyRect.Width);
         }
         public void Draw(SpriteBatch spriteBatch)
         {

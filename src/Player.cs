@@ -152,7 +152,7 @@ namespace WindowsGame3
                 _velocity.Y += 0.4f;
             }
 
-            playerHealthBar.Update(GameTime, _position, _playerHealth, 46);
+            playerHealthBar.Update(GameTime, _position, _playerHealth, _playerRect.Width);
         }
 
         void Input(GameTime gameTime) // movement
