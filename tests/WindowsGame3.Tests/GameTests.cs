@@ -8,7 +8,7 @@ using Keys = System.Windows.Forms.Keys;
 namespace WindowsGame3.Tests
 {
     /// <summary>
-    /// The jobs that Game1 joins, each played on the real game from the shipped level and content.
+    /// What a player does in Game1, each played on the real game from the shipped level and content.
     /// </summary>
     public class GameTests
     {

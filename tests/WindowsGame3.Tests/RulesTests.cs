@@ -10,7 +10,7 @@ using Xunit;
 namespace WindowsGame3.Tests
 {
     /// <summary>
-    /// The rules the jobs rest on, class by class.
+    /// The rules the game rests on, class by class.
     /// </summary>
     public class RulesTests
     {
